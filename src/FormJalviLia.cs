@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX.DirectSound ;	// Pour le son
+using Device = Microsoft.DirectX.Direct3D.Device;
 
 namespace JalviLia
 {
@@ -63,6 +64,9 @@ namespace JalviLia
 		public FormJalviLia()
 		{
 			InitializeComponent();
+			// Mono rescales the designer sizes to its own default font, which would stretch the
+			// 800×600 panel.
+			AutoScale = false;
 
 			_asm = Assembly.GetExecutingAssembly();
 			// The base name must match the embedded resource file. Brick images such as "Brique1"

@@ -4,6 +4,7 @@ using System.Drawing;
 using Microsoft.DirectX.Direct3D;
 using System.IO;
 using System.Drawing.Imaging;
+using Font = System.Drawing.Font;
 
 namespace JalviLia
 {
