@@ -421,9 +421,9 @@ namespace JalviLia
 						}
 						else if ((COLLISION_HAUT && COLLISION_DROITE))
 						{
-							if (this._x - (bri.x + bri.tailleX) - (bri.y - this._y) > differenceMinimale)
+							if (this._x + this._tailleX - (bri.x + bri.tailleX) - (bri.y - this._y) > differenceMinimale)
 								nbCollisionHaut--;
-							else if (bri.y - y - (this._x - (bri.x + bri.tailleX)) > differenceMinimale)
+							else if (bri.y - y - (this._x + this._tailleX - (bri.x + bri.tailleX)) > differenceMinimale)
 								nbCollisionDroite--;
 						}
 						else if ((COLLISION_BAS && COLLISION_GAUCHE))

@@ -356,8 +356,7 @@ namespace JalviLia
                         // Clamp so the title rests exactly at the left edge; the ball is not moved
                         // back.
                         _xJalviLia = 0;
-                        // From here the sequence goes straight to the pause before the ball.
-                        this._mode = modeSeconde.RIEN4;
+                        this._mode = modeSeconde.RIEN3;
                         InitialiserCompteARebours();
                     }
                     break;
