@@ -370,7 +370,7 @@ namespace JalviLia
                     }
                     break;
                 case modeSeconde.JALVILIA_FLASH:
-                    if (_numeroImage >= _NB_IMAGES_PRESENTATION)
+                    if (_numeroImage > _NB_IMAGES_PRESENTATION)
                     {
 
                         _mode = modeSeconde.RIEN4;

@@ -57,6 +57,7 @@ namespace JalviLia.Tests
 		protected Jeu CreerJeu(string levels)
 		{
 			File.WriteAllText("Level.txt", levels);
+			File.WriteAllText("musique.mp3", "");
 			Panel panel = new Panel();
 			panel.Size = new System.Drawing.Size(800, 600);
 			Jeu jeu = new Jeu(0, 0, 100, 60, 800, 600, Ressources());
