@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.DirectX.Direct3D;
+using Xunit;
+
+namespace JalviLia.Tests
+{
+	public class PresentationTests : DossierTemporaire
+	{
+		[Fact]
+		public void Intro_PasseParChaqueEtapeDansLOrdre()
+		{
+			Jeu jeu = CreerJeu(Level(1));
+			Presentation presentation = Lire<Presentation>(jeu, "_presentation");
+			List<Presentation.modeSeconde> etapes = new List<Presentation.modeSeconde>();
+			using (Sprite s = new Sprite(jeu.device))
+			{
+				s.Begin(SpriteFlags.AlphaBlend);
+				for (int i = 0; i < 2000 && !etapes.Contains(Presentation.modeSeconde.FIN); i++)
+				{
+					// Every pause is already over.
+					Ecrire(presentation, "_lastTick", Environment.TickCount - 60000);
+					jeu.Dessiner(s);
+					Presentation.modeSeconde etape = Lire<Presentation.modeSeconde>(presentation, "_mode");
+					if (!etapes.Contains(etape))
+						etapes.Add(etape);
+				}
+				s.End();
+			}
+
+			Assert.Equal(new[] { Presentation.modeSeconde.RIEN, Presentation.modeSeconde.EVVEDOR, Presentation.modeSeconde.PRESENTE,
+				Presentation.modeSeconde.RIEN2, Presentation.modeSeconde.JALVILIA_ARRIVE, Presentation.modeSeconde.RIEN3,
+				Presentation.modeSeconde.JALVILIA_FLASH, Presentation.modeSeconde.RIEN4, Presentation.modeSeconde.BALLE,
+				Presentation.modeSeconde.FIN }, etapes.ToArray());
+			// The flash went through its 42 images.
+			Assert.Equal(43, Lire<int>(presentation, "_numeroImage"));
+		}
+	}
+}
