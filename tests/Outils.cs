@@ -45,7 +45,7 @@ namespace JalviLia.Tests
 		/// <summary>
 		/// The game's resources, as FormJalviLia opens them.
 		/// </summary>
-		protected static ResourceManager Ressources()
+		internal static ResourceManager Ressources()
 		{
 			return new ResourceManager("JalviLia.JalviLia", typeof(Jeu).Assembly);
 		}
