@@ -78,6 +78,11 @@ namespace JalviLia.Tests
 			Champ(objet, champ).SetValue(objet, valeur);
 		}
 
+		protected static void Appeler(object objet, string methode, params object[] arguments)
+		{
+			objet.GetType().GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(objet, arguments);
+		}
+
 		private static FieldInfo Champ(object objet, string champ)
 		{
 			return objet.GetType().GetField(champ, BindingFlags.NonPublic | BindingFlags.Instance);
