@@ -61,6 +61,7 @@ namespace Microsoft.DirectX.Direct3D
 	{
 		// One retrace of a 60 Hz screen, in stopwatch ticks.
 		private static readonly long _RETRACE = Stopwatch.Frequency / 60;
+		private const int _WM_NCPAINT = 0x85;
 		private readonly Control _fenetre;
 		private readonly Stopwatch _horloge = Stopwatch.StartNew();
 		private PresentParameters _parametres;
@@ -104,6 +105,16 @@ namespace Microsoft.DirectX.Direct3D
 				return;
 			using (Graphics g = _fenetre.CreateGraphics())
 				g.DrawImageUnscaled(BackBuffer, 0, 0);
+
+			// Mono paints a window's frame and menu bar only when its client area is not waiting
+			// for a paint, which never happens while the game repaints every frame; until then the
+			// menu bar stays blank and no other window is painted. So the frame is painted here.
+			Form form = _fenetre.FindForm();
+			if (form != null)
+			{
+				Message message = Message.Create(form.Handle, _WM_NCPAINT, (IntPtr)1, IntPtr.Zero);
+				form.WindowTarget.OnMessage(ref message);
+			}
 		}
 
 		public void Reset(PresentParameters parameters)
