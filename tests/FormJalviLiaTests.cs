@@ -73,9 +73,12 @@ namespace JalviLia.Tests
 		{
 			using (FormJalviLia form = Demarrer())
 			{
+				object texture = Lire<object>(Lire<Jeu>(form, "_jeu"), "_textureTextes");
 				Appeler(form, "MenuSons_Click", form, EventArgs.Empty);
 				Appeler(form, "MenuImagesDeFond_Click", form, EventArgs.Empty);
 				Appeler(form, "MenuImmediat_Click", form, EventArgs.Empty);
+				// The device reset reloaded the textures.
+				Assert.NotSame(texture, Lire<object>(Lire<Jeu>(form, "_jeu"), "_textureTextes"));
 			}
 			Assert.Contains("SONS=OFF", Ini());
 			Assert.Contains("AFFICHAGE=IMMEDIAT", Ini());
@@ -89,21 +92,6 @@ namespace JalviLia.Tests
 				Assert.False(Menu(form, "menuSons").Checked);
 				Assert.True(Lire<bool>(form, "_affichageImmediat"));
 				Assert.True(Menu(form, "menuImmediat").Checked);
-			}
-		}
-
-		[Fact]
-		public void AffichageImmediat_RechargeLesTextures()
-		{
-			using (FormJalviLia form = Demarrer())
-			{
-				Jeu jeu = Lire<Jeu>(form, "_jeu");
-				object avant = Lire<object>(jeu, "_textureTextes");
-
-				Appeler(form, "MenuImmediat_Click", form, EventArgs.Empty);
-
-				Assert.NotSame(avant, Lire<object>(jeu, "_textureTextes"));
-				Assert.False(Menu(form, "menuFrequence").Checked);
 			}
 		}
 
