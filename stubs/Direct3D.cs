@@ -65,7 +65,7 @@ namespace Microsoft.DirectX.Direct3D
 		private readonly Control _fenetre;
 		private readonly Stopwatch _horloge = Stopwatch.StartNew();
 		private PresentParameters _parametres;
-		internal Bitmap BackBuffer;
+		internal readonly Bitmap BackBuffer;
 
 		public event EventHandler DeviceReset;
 		public RenderStates RenderState { get; private set; }
@@ -75,16 +75,11 @@ namespace Microsoft.DirectX.Direct3D
 			_fenetre = renderWindow;
 			_parametres = parameters;
 			RenderState = new RenderStates();
-			BackBuffer = new Bitmap(Math.Max(1, renderWindow.ClientSize.Width), Math.Max(1, renderWindow.ClientSize.Height), PixelFormat.Format32bppArgb);
+			BackBuffer = new Bitmap(renderWindow.ClientSize.Width, renderWindow.ClientSize.Height, PixelFormat.Format32bppArgb);
 		}
 
 		public void Clear(ClearFlags flags, Color color, float z, int stencil)
 		{
-			if (BackBuffer.Width != _fenetre.ClientSize.Width || BackBuffer.Height != _fenetre.ClientSize.Height)
-			{
-				BackBuffer.Dispose();
-				BackBuffer = new Bitmap(Math.Max(1, _fenetre.ClientSize.Width), Math.Max(1, _fenetre.ClientSize.Height), PixelFormat.Format32bppArgb);
-			}
 			using (Graphics g = Graphics.FromImage(BackBuffer))
 				g.Clear(color);
 		}
