@@ -143,8 +143,7 @@ namespace JalviLia.Tests
 					aPropos.Show();
 					Assert.Equal("Version " + typeof(FormAPropos).Assembly.GetName().Version, Lire<Label>(aPropos, "labelVersion").Text);
 
-					typeof(Form).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-						.Invoke(aPropos, new object[] { touche });
+					Appeler(aPropos, "ProcessDialogKey", touche);
 
 					Assert.False(aPropos.Visible);
 				}
