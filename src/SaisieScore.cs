@@ -92,8 +92,9 @@ namespace JalviLia
 		#region METHODES
 		/// <summary>
 		/// Each resource image is saved into one shared memory stream and decoded by TextureLoader.
-		/// The stream is rewound after each Save so the loader reads from the start. Through the
-		/// colour key, black pixels become transparent.
+		/// The stream is rewound before each Save, since the loader reads it to its end, and after
+		/// it so the loader reads from the start. Through the colour key, black pixels become
+		/// transparent.
 		/// </summary>
 		public void ChargerTexture(Device device)
 		{
@@ -111,28 +112,28 @@ namespace JalviLia
 			((Bitmap)_rm.GetObject("FlecheG_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    // Each button has a red resting version and a blue hovered version.
 		    _textureFRG = TextureLoader.FromStream(device, _stream, FLECHE_L, FLECHE_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("FlecheD_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("FlecheD_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureFRD = TextureLoader.FromStream(device, _stream, FLECHE_L, FLECHE_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("FlecheG_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("FlecheG_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureFBG = TextureLoader.FromStream(device, _stream, FLECHE_L, FLECHE_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("FlecheD_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("FlecheD_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureFBD = TextureLoader.FromStream(device, _stream, FLECHE_L, FLECHE_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			
 			// ok et effacer
-			((Bitmap)_rm.GetObject("Ok_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("Ok_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureOKR = TextureLoader.FromStream(device, _stream, OK_L, OK_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("Ok_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("Ok_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureOKB = TextureLoader.FromStream(device, _stream, OK_L, OK_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("Eff_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("Eff_r")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureEffR = TextureLoader.FromStream(device, _stream, EFF_L, EFF_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
-			((Bitmap)_rm.GetObject("Eff_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			_stream.Position = 0; ((Bitmap)_rm.GetObject("Eff_b")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 		    _textureEffB = TextureLoader.FromStream(device, _stream, EFF_L, EFF_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			
 			// caracteres rouge
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
 				string carb = _carAutorises[i].ToString() + "_r";
-			    ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
 			    _textureCarR[i] = TextureLoader.FromStream(device, _stream, COURANT_L, COURANT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
@@ -140,7 +141,7 @@ namespace JalviLia
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
 				string carb = _carAutorises[i].ToString() + "_b";
-			    ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 			    _textureCarB[i] = TextureLoader.FromStream(device, _stream, COURANT_L, COURANT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
@@ -148,7 +149,7 @@ namespace JalviLia
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
 				string carb = _carAutorises[i].ToString() + "_r";
-			    ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
 			    _textureCarP[i] = TextureLoader.FromStream(device, _stream, PRECEDENT_L, PRECEDENT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
@@ -156,7 +157,7 @@ namespace JalviLia
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
 				string carb = _carAutorises[i].ToString() + "_b";
-			    ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;	
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;	
 			    _textureCarN[i] = TextureLoader.FromStream(device, _stream, PRECEDENT_L, PRECEDENT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			// The initial look matches the constructor state: all red, current index 0, next index

@@ -54,13 +54,13 @@ namespace JalviLia.Tests
 		/// A Jeu joined as FormJalviLia joins it: the 800x600 panel, its device, the textures and
 		/// the sounds.
 		/// </summary>
-		protected Jeu CreerJeu(string levels)
+		protected Jeu CreerJeu(string levels, ResourceManager rm = null)
 		{
 			File.WriteAllText("Level.txt", levels);
 			File.WriteAllText("musique.mp3", "");
 			Panel panel = new Panel();
 			panel.Size = new System.Drawing.Size(800, 600);
-			Jeu jeu = new Jeu(0, 0, 100, 60, 800, 600, Ressources());
+			Jeu jeu = new Jeu(0, 0, 100, 60, 800, 600, rm ?? Ressources());
 			Device device = new Device(0, Microsoft.DirectX.Direct3D.DeviceType.Hardware, panel,
 				Microsoft.DirectX.Direct3D.CreateFlags.SoftwareVertexProcessing, new Microsoft.DirectX.Direct3D.PresentParameters());
 			jeu.ChargerTexture(device);

@@ -1,4 +1,7 @@
+using System.Drawing;
+using System.Resources;
 using System.Windows.Forms;
+using Microsoft.DirectX.Direct3D;
 using Xunit;
 
 namespace JalviLia.Tests
@@ -16,6 +19,24 @@ namespace JalviLia.Tests
 			_highScores = new HighScores(_jeu);
 			_saisie = new SaisieScore(_jeu, _highScores);
 			_saisie.AffecterScore(700);
+		}
+
+		/// <summary>
+		/// The game's resources, with a red right arrow.
+		/// </summary>
+		private class FlecheDroiteRouge : ResourceManager
+		{
+			public FlecheDroiteRouge() : base("JalviLia.JalviLia", typeof(Jeu).Assembly) { }
+
+			public override object GetObject(string name)
+			{
+				if (name != "FlecheD_r")
+					return base.GetObject(name);
+				Bitmap rouge = new Bitmap(100, 100);
+				using (Graphics g = Graphics.FromImage(rouge))
+					g.Clear(Color.Red);
+				return rouge;
+			}
 		}
 
 		private void Touche(Keys touche)
@@ -67,6 +88,15 @@ namespace JalviLia.Tests
 			_saisie.SourisClick(400, 260);
 
 			Assert.Equal("9AB", Nom);
+		}
+
+		[Fact]
+		public void Textures_ChacuneSonImage()
+		{
+			SaisieScore saisie = Lire<SaisieScore>(CreerJeu(Level(1), new FlecheDroiteRouge()), "_saisieScore");
+
+			Bitmap flecheDroite = Lire<Bitmap>(Lire<Texture>(saisie, "_textureFRD"), "Image");
+			Assert.Equal(Color.Red.ToArgb(), flecheDroite.GetPixel(50, 50).ToArgb());
 		}
 	}
 }
