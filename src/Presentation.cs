@@ -198,13 +198,13 @@ namespace JalviLia
                     break;
                 case modeSeconde.JALVILIA_FLASH:
                     s.Draw2D(_textureFlash[_numeroImage -1], new Point(0, 0), 0, new Point(_xJalviLia, _yJalviLia), Color.White);
-                    // The image advances every third call; _numeroImage stops at 43, which still
-                    // draws image 42.
+                    // The image advances every third call; _numeroImage stops at 44, once image 42
+                    // has been drawn.
                     this._numeroPassage++;
                     if (this._numeroPassage > 2)
                     {
                         this._numeroPassage = 0;
-                        if (_numeroImage  <= _NB_IMAGES_PRESENTATION)
+                        if (_numeroImage  <= _NB_IMAGES_PRESENTATION + 1)
                             this._numeroImage++;
                     }
                     break;
@@ -370,7 +370,7 @@ namespace JalviLia
                     }
                     break;
                 case modeSeconde.JALVILIA_FLASH:
-                    if (_numeroImage > _NB_IMAGES_PRESENTATION)
+                    if (_numeroImage > _NB_IMAGES_PRESENTATION + 1)
                     {
 
                         _mode = modeSeconde.RIEN4;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.DirectX.Direct3D;
 using Xunit;
 
@@ -13,6 +14,7 @@ namespace JalviLia.Tests
 			Jeu jeu = CreerJeu(Level(1));
 			Presentation presentation = Lire<Presentation>(jeu, "_presentation");
 			List<Presentation.modeSeconde> etapes = new List<Presentation.modeSeconde>();
+			List<int> images = new List<int>();
 			using (Sprite s = new Sprite(jeu.device))
 			{
 				s.Begin(SpriteFlags.AlphaBlend);
@@ -20,8 +22,11 @@ namespace JalviLia.Tests
 				{
 					// Every pause is already over.
 					Ecrire(presentation, "_lastTick", Environment.TickCount - 60000);
+					int image = Lire<int>(presentation, "_numeroImage") - 1;
 					jeu.Dessiner(s);
 					Presentation.modeSeconde etape = Lire<Presentation.modeSeconde>(presentation, "_mode");
+					if (etape == Presentation.modeSeconde.JALVILIA_FLASH && !images.Contains(image))
+						images.Add(image);
 					if (!etapes.Contains(etape))
 						etapes.Add(etape);
 				}
@@ -32,8 +37,8 @@ namespace JalviLia.Tests
 				Presentation.modeSeconde.RIEN2, Presentation.modeSeconde.JALVILIA_ARRIVE, Presentation.modeSeconde.RIEN3,
 				Presentation.modeSeconde.JALVILIA_FLASH, Presentation.modeSeconde.RIEN4, Presentation.modeSeconde.BALLE,
 				Presentation.modeSeconde.FIN }, etapes.ToArray());
-			// The flash went through its 42 images.
-			Assert.Equal(43, Lire<int>(presentation, "_numeroImage"));
+			// The flash showed its 42 images, each in turn.
+			Assert.Equal(Enumerable.Range(1, 42), images);
 		}
 	}
 }
