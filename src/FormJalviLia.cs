@@ -310,6 +310,11 @@ namespace JalviLia
 			}
 			catch(DirectXException)
 			{
+				// Without a device nothing can be drawn, so the window is hidden before it paints, and
+				// the game says so and ends.
+				Hide();
+				MessageBox.Show("Impossible de créer le device Direct3D.", "JalviLia", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				Environment.Exit(1);
 			}
 		}
 
