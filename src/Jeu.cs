@@ -848,9 +848,9 @@ namespace JalviLia
         public void ChangerFondEcran()
         {
             // on choisit une image de fond au hasard
-            int numImage = (int)((RenvoyerAleatoire() * (_NB_IMAGES_FOND - 1)) + 1);
-            // NextDouble is below 1, so numImage runs from 1 to 29: a draw of 0.5 gives (int)(14.5
-            // + 1) = 15.
+            int numImage = (int)((RenvoyerAleatoire() * _NB_IMAGES_FOND) + 1);
+            // NextDouble is below 1, so numImage runs from 1 to 30: a draw of 0.5 gives (int)(15
+            // + 1) = 16.
             string nomImage = "Image" + numImage;
            
             // on convertit l'image en flux
@@ -1387,7 +1387,7 @@ namespace JalviLia
 				case mode.JEU:
 			int key = (int) e.KeyValue;
 			// on vérifie si la pause a été mise
-			if (key == 80 || key == 112) // p ou P
+			if (key == 80) // p ou P : KeyValue vaut 80 pour les deux
 				TouchePause();
 			break;
 

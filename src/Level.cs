@@ -111,7 +111,10 @@ namespace JalviLia
             }
             catch (Exception)
             {
-                // _level may then be partly filled with the new values.
+                // _level may then be partly filled with the new values. The reader is closed so
+                // the file is not left open; it is null only if the file never opened.
+                if (_fluxLecture != null)
+                    FermerFichierLecture();
                 return false;
             }
             // When the header is absent, _level keeps the previous level's grid.
