@@ -149,16 +149,17 @@ namespace JalviLia
 			// The texture is built at the current pixel size and skin, so this must run again
 			// after a size or invincibility change.
 			this._stream = new MemoryStream();
+			if (this._texture != null) this._texture.Dispose();
 
 			if (this._estInvincible){
-				((Bitmap) this._rm.GetObject("BalleInvincible2")).Save(_stream, ImageFormat.Bmp);
+				using (Bitmap image = (Bitmap) this._rm.GetObject("BalleInvincible2")) image.Save(_stream, ImageFormat.Bmp);
 
 				// Save leaves the stream at its end, so rewind before loading. Opaque black is the
 				// colour key and becomes transparent.
 				this._stream.Position = 0;
 	        		this._texture = TextureLoader.FromStream(device, this._stream, this._tailleX, this._tailleY, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, unchecked((int) 0xFF000000));
 			} else {
-				((Bitmap) this._rm.GetObject("Balle2")).Save(this._stream, ImageFormat.Bmp);
+				using (Bitmap image = (Bitmap) this._rm.GetObject("Balle2")) image.Save(this._stream, ImageFormat.Bmp);
 
 				this._stream.Position = 0;
 				this._texture = TextureLoader.FromStream(device, this._stream, this._tailleX, this._tailleY, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, unchecked((int) 0xFF000000));

@@ -59,6 +59,7 @@ namespace JalviLia
 			// The device is kept so TesterDelaiDepasse can reload the texture from Dessiner.
 			// ChargerTexture must therefore run before the first Dessiner.
 			this._device = device;
+			if (this._texture != null) this._texture.Dispose();
 
 			if (this._enDisparition){
 				((Bitmap) this._rm.GetObject("BarreInvincibilite2")).Save(_stream, ImageFormat.Bmp);

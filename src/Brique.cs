@@ -94,25 +94,25 @@ namespace JalviLia
 			switch(_typeBrique)
 			{
 				case typeBrique.standardViolet :
-                    ((Bitmap)_rm.GetObject("Brique1")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique1")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.standardBleu :
-                    ((Bitmap)_rm.GetObject("Brique2")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique2")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.standardJaune :
-                    ((Bitmap)_rm.GetObject("Brique3")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique3")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.standardRouge :
-                    ((Bitmap)_rm.GetObject("Brique4")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique4")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.standardVert :
-                    ((Bitmap)_rm.GetObject("Brique5")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique5")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.troisCoups :
-                    ((Bitmap)_rm.GetObject("Brique6")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique6")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 				case typeBrique.indestructible :
-                    ((Bitmap)_rm.GetObject("Brique9")).Save(_stream, ImageFormat.Bmp);
+                    using (Bitmap image = (Bitmap)_rm.GetObject("Brique9")) image.Save(_stream, ImageFormat.Bmp);
 					break;
 			}
 			// Save leaves the stream positioned at its end, so it must be rewound or TextureLoader

@@ -861,6 +861,7 @@ namespace JalviLia
             memStream.Position = 0;
 
             // création de la texture : fond du jeu et d'écran d'accueil
+            if (_texture != null) _texture.Dispose();
             _texture = TextureLoader.FromStream(_device, memStream, 800, 600, 1, 0, Format.A8R8G8B8, Pool.Managed,
                 Filter.Point, Filter.Point, unchecked((int)0xFF000000));
         }

@@ -130,20 +130,20 @@ namespace JalviLia
             // One stream is shared by all images: it is rewound before each Save and again before
             // each load.
             _stream = new MemoryStream();
-            ((Bitmap)_rm.GetObject("Balle")).Save(_stream, ImageFormat.Bmp);
+            using (Bitmap image = (Bitmap)_rm.GetObject("Balle")) image.Save(_stream, ImageFormat.Bmp);
             _stream.Position = 0;
             _textureBalle = TextureLoader.FromStream(device, _stream, _TAILLE_BALLE, _TAILLE_BALLE,
                 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Linear, Filter.Linear, Color.Black.ToArgb());
 
             _stream.Position = 0;
-            ((Bitmap)_rm.GetObject("Fond2")).Save(_stream, ImageFormat.Jpeg);
+            using (Bitmap image = (Bitmap)_rm.GetObject("Fond2")) image.Save(_stream, ImageFormat.Jpeg);
             _stream.Position = 0;
             // The background and the title are scaled to 800 x 600 whatever the window size.
             _textureImage = TextureLoader.FromStream(device, _stream, 800, 600,
                 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Linear, Filter.Linear, Color.Black.ToArgb());
 
             _stream.Position = 0;
-            ((Bitmap)_rm.GetObject("JalviLia")).Save(_stream, ImageFormat.Png);
+            using (Bitmap image = (Bitmap)_rm.GetObject("JalviLia")) image.Save(_stream, ImageFormat.Png);
             _stream.Position = 0;
             _textureJalviLia = TextureLoader.FromStream(device, _stream, 800, 600,
                 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Linear, Filter.Linear, Color.Black.ToArgb());
@@ -152,7 +152,7 @@ namespace JalviLia
             {
                 string ressource = "Presentation" + i.ToString();
                 _stream.Position = 0;
-                ((Bitmap)_rm.GetObject(ressource)).Save(_stream, ImageFormat.Jpeg);
+                using (Bitmap image = (Bitmap)_rm.GetObject(ressource)) image.Save(_stream, ImageFormat.Jpeg);
                 _stream.Position = 0;
                 _textureFlash[i] = TextureLoader.FromStream(device, _stream, 800, 600,
                     1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Linear, Filter.Linear, Color.Black.ToArgb());

@@ -87,8 +87,9 @@ namespace JalviLia
         {
    
             _stream = new MemoryStream();
-            ((Bitmap)_rm.GetObject("Raquette")).Save(_stream, ImageFormat.Bmp);
+            using (Bitmap image = (Bitmap)_rm.GetObject("Raquette")) image.Save(_stream, ImageFormat.Bmp);
             _stream.Position = 0;
+            if (_texture != null) _texture.Dispose();
             _texture = TextureLoader.FromStream(device, _stream, _tailleX, _tailleY,
                 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Linear, Filter.Linear, Color.Black.ToArgb());
 

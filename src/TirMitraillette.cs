@@ -38,7 +38,7 @@ namespace JalviLia
 		public void ChargerTexture(Device device)
 		{
 			_stream = new MemoryStream();
-		 	((Bitmap)_rm.GetObject("Tir")).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+		 	using (Bitmap image = (Bitmap)_rm.GetObject("Tir")) image.Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 
 		    _texture = TextureLoader.FromStream(device, _stream, _tailleX, _tailleY, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());		
 		}

@@ -130,7 +130,7 @@ namespace Microsoft.DirectX.Direct3D
 		}
 	}
 
-	public class Texture
+	public class Texture : IDisposable
 	{
 		internal readonly Bitmap Image;
 
@@ -143,6 +143,11 @@ namespace Microsoft.DirectX.Direct3D
 		internal Texture(Bitmap image)
 		{
 			Image = image;
+		}
+
+		public void Dispose()
+		{
+			Image.Dispose();
 		}
 	}
 
