@@ -10,7 +10,7 @@ using Microsoft.DirectX.Direct3D;
 namespace JalviLia
 {
 	/// <summary>
-	/// Classe repr?sentant la balle de JalviLia
+	/// Classe représentant la balle de JalviLia
 	/// </summary>
 	public class Balle
 	{
@@ -52,7 +52,7 @@ namespace JalviLia
 		private MemoryStream _stream;
 		private ResourceManager _rm;
 
-		// Coordonn?es de la fen?tre (bords)
+		// Coordonnées de la fenêtre (bords)
 		private int _fenetreX;
 		private int _fenetreY;
 
@@ -84,10 +84,10 @@ namespace JalviLia
 		/// </summary>
 		private int _nbBriquesTouchees;
 
-		private bool _collisionPossible;	// Pour ?viter de recalculer plusieurs fois l'impact d'une balle qui reste coll?e sur une raquette
-		private bool _estCollee;		// La balle est coll?e ou non
-		private bool _estInvincible;		// La balle peut d?truire toutes les briques en un coup
-		private int _colleX;			// Position de la balle coll?e
+		private bool _collisionPossible;	// Pour éviter de recalculer plusieurs fois l'impact d'une balle qui reste collée sur une raquette
+		private bool _estCollee;		// La balle est collée ou non
+		private bool _estInvincible;		// La balle peut détruire toutes les briques en un coup
+		private int _colleX;			// Position de la balle collée
 
 		#endregion
 
@@ -138,12 +138,12 @@ namespace JalviLia
 
 		#endregion
 
-		#region M?thodes
+		#region Méthodes
 
 		/// <summary>
 		/// Charge la texture de la balle
 		/// </summary>
-		/// <param name="device">Objet Device sur lequel cr?er la texture</param>
+		/// <param name="device">Objet Device sur lequel créer la texture</param>
 		public void ChargerTexture(Device device)
 		{	
 			// The texture is built at the current pixel size and skin, so this must run again
@@ -189,7 +189,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Teste la possibilit? d'une collision avec la balle
+		/// Teste la possibilité d'une collision avec la balle
 		/// </summary>
 		/// <param name="raquetteY">Position verticale de la raquette</param>
 		/// <param name="tailleRaquetteY">Taille verticale de la raquette</param>
@@ -241,7 +241,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Position de la balle coll?e
+		/// Position de la balle collée
 		/// </summary>
 		/// <param name="raquetteX">Position de la raquette</param>
 		/// <param name="raquetteY">Position de la raquette</param>
@@ -254,9 +254,9 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Teste si la balle a d?pass? la limite verticale
+		/// Teste si la balle a dépassé la limite verticale
 		/// </summary>
-		/// <returns>true => la balle est toujours l?</returns>
+		/// <returns>true => la balle est toujours là</returns>
 		public bool TesterLimites(int height)
 		{
 			// Returns false only after the top edge passes height, when the ball is fully off
@@ -501,7 +501,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Calcule l'impact de la balle sur la raquette pour d?finir les composantes X et Y de la balle
+		/// Calcule l'impact de la balle sur la raquette pour définir les composantes X et Y de la balle
 		/// </summary>
 		/// <param name="raquetteX">Position X de la raquette</param>
 		/// <param name="tailleRaquetteX">Taille X de la raquette</param>
@@ -522,7 +522,7 @@ namespace JalviLia
 		/// <summary>
 		/// Augmente la vitesse de la balle
 		/// </summary>
-		/// <param name="bonus">true : donn? par le bonus // false : pas donn? par le bonus</param>
+		/// <param name="bonus">true : donné par le bonus // false : pas donné par le bonus</param>
 		public void AugmenterVitesse(bool bonus)
 		{
 			// Both components scale by the same factor, so the direction is kept. Because the
@@ -534,7 +534,7 @@ namespace JalviLia
 					this._vx *= _COEFFICIENT_AUGMENTATION_VITESSE_BONUS;
 					this._vy *= _COEFFICIENT_AUGMENTATION_VITESSE_BONUS;
 				}
-				else	// Si la vitesse n'est pas donn?e par un bonus on l'augmente moins vite pour ne pas ?tre trop rapide
+				else	// Si la vitesse n'est pas donnée par un bonus on l'augmente moins vite pour ne pas être trop rapide
 				{
 					this._vx *= _COEFFICIENT_AUGMENTATION_VITESSE;
 					this._vy *= _COEFFICIENT_AUGMENTATION_VITESSE;
@@ -558,7 +558,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Teste si la vitesse doit ?tre augment?e
+		/// Teste si la vitesse doit être augmentée
 		/// </summary>
 		public void TesterAugmentationVitesse()
 		{
@@ -667,7 +667,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Etat d'invicibilit? de la balle
+		/// Etat d'invicibilité de la balle
 		/// </summary>
 		public bool estInvincible
 		{
@@ -676,7 +676,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Tableau des briques touch?es par la balle
+		/// Tableau des briques touchées par la balle
 		/// </summary>
 		public ArrayList tabBriquesTouchees
 		{

@@ -52,7 +52,7 @@ namespace JalviLia
 		}
 		#endregion
 
-		#region M?thodes
+		#region Méthodes
 		public void ChargerTexture(Device device)
 		{
 			this._stream = new MemoryStream();
@@ -85,7 +85,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Initialise le compte ? rebours avant la fin du boost du bonus
+		/// Initialise le compte à rebours avant la fin du boost du bonus
 		/// </summary>
 		public void InitialiserCompteARebours(int delai)
 		{
@@ -96,7 +96,7 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Teste si le temps est ?coul?
+		/// Teste si le temps est écoulé
 		/// </summary>
 		public void TesterDelaiDepasse(Device device)
 		{
@@ -111,7 +111,7 @@ namespace JalviLia
 					this.ChargerTexture(device);
 				}
 
-				// Teste si le temps est ?coul?
+				// Teste si le temps est écoulé
 				if (Environment.TickCount - this._lastTick >= this._delai)
 				{
 					// Once the time is up, the bar stops, and Balle.CalculerPosition no longer

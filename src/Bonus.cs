@@ -9,7 +9,7 @@ using Microsoft.DirectX.Direct3D;
 namespace JalviLia
 {
 	/// <summary>
-	/// Classe repr?sentant les bonus de GrosseBalle
+	/// Classe représentant les bonus de GrosseBalle
 	/// </summary>
 	public class Bonus
 	{
@@ -289,12 +289,12 @@ namespace JalviLia
 		}
 		#endregion
 
-		#region M?thodes
+		#region Méthodes
 
 		/// <summary>
 		/// Charge la texture du bonus
 		/// </summary>
-		/// <param name="device">Objet Device sur lequel cr?er la texture</param>
+		/// <param name="device">Objet Device sur lequel créer la texture</param>
 		public void ChargerTexture(Device device)
 		{
 			this._stream = new MemoryStream();
@@ -325,9 +325,9 @@ namespace JalviLia
 		}
 
 		/// <summary>
-		/// Teste si le bonus a d?pass? la limite verticale
+		/// Teste si le bonus a dépassé la limite verticale
 		/// </summary>
-		/// <returns>true => le bonus est toujours l?</returns>
+		/// <returns>true => le bonus est toujours là</returns>
 		public bool TesterLimites(int height)
 		{
 			// Returns false only once the top edge is below height.
