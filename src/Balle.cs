@@ -28,9 +28,6 @@ namespace JalviLia
 		private const float _COEFFICIENT_AUGMENTATION_VITESSE_BONUS	= 1.5f;
 		private const float _COEFFICIENT_DIMINUTION_VITESSE		= 0.75f;
 
-		/// <summary>
-		/// Also used as the divisor for the corner threshold in TesterCollisionBrique.
-		/// </summary>
 		private const int _NB_BRIQUES_AUGMENTATION_VITESSE = 5;
 
 		// Constantes pour la taille
@@ -401,8 +398,8 @@ namespace JalviLia
 
 			if (!this._estInvincible)
 			{
-				// tailleX / 5, which is 4 px for a 20 px ball.
-				int differenceMinimale = this._tailleX / _NB_BRIQUES_AUGMENTATION_VITESSE;
+				// 4 px for a 20 px ball.
+				int differenceMinimale = this._tailleX / 5;
 				// Corners are only decided for a single brick. When two sides touch, the side
 				// where the ball overhangs less wins. If the overhangs differ by no more than
 				// differenceMinimale, both counts stay equal and both axes flip below.

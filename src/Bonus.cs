@@ -58,9 +58,6 @@ namespace JalviLia
 		private const float _VITESSE_INITIALE = 2.0f;
 		private const int _TAILLE_INITIALE_X = 40;
 		private const int _TAILLE_INITIALE_Y = 20;
-		/// <summary>
-		/// Also used as the 0 to 1000 scale of the draw table.
-		/// </summary>
 		private const int _SCORE_BONUS = 1000;
 		#endregion
 
@@ -128,12 +125,12 @@ namespace JalviLia
 			int proba = 0;
 			for (int i = 0; i < (int) type.TOTAL - 1; i++)
 			{
-				tabApparitionBonus[i] = proba + tabProbaApparitionBonus[i] * _SCORE_BONUS / total;
+				tabApparitionBonus[i] = proba + tabProbaApparitionBonus[i] * 1000 / total;
 				proba = tabApparitionBonus[i];
 			}
 			// The last threshold is forced to 1000, so the truncation losses go to the last type
 			// and the search stops for any alea up to 1000.
-			tabApparitionBonus[(int) type.TOTAL - 1] = _SCORE_BONUS;
+			tabApparitionBonus[(int) type.TOTAL - 1] = 1000;
 		}
 
 		public Bonus(int x, int y, double aleatoire, ResourceManager rm)
@@ -285,7 +282,7 @@ namespace JalviLia
 					break;
         		}
 			// Centres the bonus in a 50 px span that starts at x. A width of 18 shifts it by 16.
-			this._x = this._x + (50 - this._tailleX) / 2;
+			this._x = this._x + (Grille.TAILLE_BRIQUE_X - this._tailleX) / 2;
 		}
 		#endregion
 

@@ -96,7 +96,7 @@ namespace JalviLia
                         couleur = Color.LightYellow;
                         break;
                 }
-                _d3DFont2.DrawText(s, (i+1).ToString() + ".", new Rectangle(_NB_SCORES, 80 + i * 50, 80, 100), DrawTextFormat.Right | DrawTextFormat.WordBreak, couleur);
+                _d3DFont2.DrawText(s, (i+1).ToString() + ".", new Rectangle(10, 80 + i * 50, 80, 100), DrawTextFormat.Right | DrawTextFormat.WordBreak, couleur);
                 // Names use the monospace font and sit 5 pixels lower than the other columns.
                 _d3DFont1.DrawText(s, _joueurs[i].nom, new Rectangle(110, 85+(i*50), 350, 100), DrawTextFormat.Center | DrawTextFormat.WordBreak, couleur);
                 _d3DFont2.DrawText(s, ":", new Rectangle(490, 80 + i * 50, 40, 100), DrawTextFormat.Left | DrawTextFormat.WordBreak, couleur);

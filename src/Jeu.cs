@@ -752,8 +752,8 @@ namespace JalviLia
 			_grille.LevelSuivant(_device);
 			levelEnCours++;
 			// levelEnCours is counted here apart from _grille, and it wraps back to 1 once it
-			// passes the limit.
-			if (levelEnCours > (_TAILLE_BARRE_INVINCIBILITE_Y))
+			// passes 20.
+			if (levelEnCours > 20)
 				levelEnCours = 1;
 			ChangerFondEcran();
 			Balle balle = new Balle(_width, _height, _raquette.x, _raquette.tailleX, _raquette.y, _rm);
@@ -1386,9 +1386,8 @@ namespace JalviLia
 			switch(_modeEnCours)
 			{
 				case mode.JEU:
-			int key = (int) e.KeyValue;
 			// on vérifie si la pause a été mise
-			if (key == 80) // p ou P : KeyValue vaut 80 pour les deux
+			if (e.KeyCode == Keys.P) // p ou P
 				TouchePause();
 			break;
 

@@ -27,8 +27,7 @@ namespace JalviLia
         /// </summary>
         private const int _MAX_YTIFRED = 150;
         /// <summary>
-        /// Présente slides up until y 300; the same value is the height of its text box and of the
-        /// prompt's.
+        /// Présente slides up until y 300.
         /// </summary>
         private const int _MAX_YPRESENTE = 300;
         private const int _TAILLE_BALLE = 40;
@@ -188,7 +187,7 @@ namespace JalviLia
                 // Both texts stay on screen during the pause that follows.
                 case modeSeconde.RIEN2:
                     _d3DFont2.DrawText(s, _EVVEDOR, new Rectangle(_xEvvedor, _yEvvedor, _width, 200), DrawTextFormat.Center | DrawTextFormat.WordBreak, Color.White);
-                    _d3DFont1.DrawText(s, _PRESENTE, new Rectangle(_xPresente, _yPresente, _width, _MAX_YPRESENTE), DrawTextFormat.Center | DrawTextFormat.WordBreak, Color.White);
+                    _d3DFont1.DrawText(s, _PRESENTE, new Rectangle(_xPresente, _yPresente, _width, 300), DrawTextFormat.Center | DrawTextFormat.WordBreak, Color.White);
                     break;
                 case modeSeconde.JALVILIA_ARRIVE:
                     s.Draw2D(_textureJalviLia, new Point(0, 0), 0, new Point(_xJalviLia, _yJalviLia), Color.White);
@@ -219,7 +218,7 @@ namespace JalviLia
                 case modeSeconde.FIN:
                     s.Draw2D(_textureJalviLia, new Point(0, 0), 0, new Point(_xJalviLia, _yJalviLia), Color.White);
                     s.Draw2D(_textureBalle, new Point(0, 0), 0, new Point(_xBalle, _yBalle), Color.White);
-                    _d3DFont4.DrawText(s, _CLIC, new Rectangle(0, 420, _width, _MAX_YPRESENTE), DrawTextFormat.Center | DrawTextFormat.WordBreak, Color.White);
+                    _d3DFont4.DrawText(s, _CLIC, new Rectangle(0, 420, _width, 300), DrawTextFormat.Center | DrawTextFormat.WordBreak, Color.White);
                     break;
             }
         }
