@@ -311,7 +311,7 @@ namespace JalviLia
 					if (this._vx > 0)
 						this._vx = - this._vx;
 				}
-				else if (this._x + + this._tailleX / 2 > raquetteX + tailleRaquetteX)
+				else if (this._x + this._tailleX / 2 > raquetteX + tailleRaquetteX)
 				{
 					if (this._vx < 0)
 						this._vx = - this._vx;

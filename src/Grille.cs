@@ -64,32 +64,25 @@ namespace JalviLia
                     switch (_grilleEnCours[i, j])
                     {
                         case 1:
-                            Brique brique1 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardViolet, rm);
-                            _tabBriques.Add(brique1);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardViolet, rm));
                             break;
                         case 2:
-                            Brique brique2 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardBleu, rm);
-                            _tabBriques.Add(brique2);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardBleu, rm));
                             break;
                         case 3:
-                            Brique brique3 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardJaune, rm);
-                            _tabBriques.Add(brique3);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardJaune, rm));
                             break;
                         case 4:
-                            Brique brique4 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardRouge, rm);
-                            _tabBriques.Add(brique4);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardRouge, rm));
                             break;
                         case 5:
-                            Brique brique5 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardVert, rm);
-                            _tabBriques.Add(brique5);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.standardVert, rm));
                             break;
                         case 6:
-                            Brique brique6 = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.troisCoups, rm);
-                            _tabBriques.Add(brique6);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.troisCoups, rm));
                             break;
                         case 9:
-                            Brique briqueIndes = new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.indestructible, rm);
-                            _tabBriques.Add(briqueIndes);
+                            _tabBriques.Add(new Brique(x, y, TAILLE_BRIQUE_X, TAILLE_BRIQUE_Y, Brique.typeBrique.indestructible, rm));
                             break;
                     }
                 }

@@ -151,8 +151,7 @@ namespace JalviLia
         {
             for (int i = 0; i < _NB_SCORES; ++i)
             {
-                Joueur joueur = new Joueur("JOUEUR", 0);
-                _joueurs[i] = joueur;
+                _joueurs[i] = new Joueur("JOUEUR", 0);
             }
             EnregistrerHighScores();
         }

@@ -431,7 +431,7 @@ namespace JalviLia
 				// A positive _framerateIni forces the rate. A measured rate below 10, including 0,
 				// falls back to 75, so the coefficient never divides by zero and stays at most
 				// 7.5.
-				if((_framerateIni) > 0)
+				if(_framerateIni > 0)
 					_framerate = _framerateIni;
 				else if (framerate < 10)
 					_framerate = _FRAMERATE_DEFAUT;
@@ -976,7 +976,7 @@ namespace JalviLia
 		{
             // si on est saoul, on n'est plus saoul
 			// sauf s'il y a un bonus de style Hic
-			if (_isSaoul && ((typeBonus) != Bonus.type.BONUS_HIC))
+			if (_isSaoul && typeBonus != Bonus.type.BONUS_HIC)
 			{
 				// Any bonus other than Hic ends mirrored control. The cursor is moved over the
 				// paddle's centre so that unmirrored input starts from where the paddle already

@@ -261,7 +261,7 @@ namespace JalviLia
                     // is not sent down again. Each bounce keeps 85% of the speed: 10 becomes -8.5.
                     if (this._yBalle > _height - _TAILLE_BALLE && this._vitesseY > 0)
                     {
-                        this._vitesseY = (float)(-this._vitesseY * _AMORTISSEMENT);
+                        this._vitesseY = -this._vitesseY * _AMORTISSEMENT;
                         this._jeu.JouerSon("Boing");
                     }
                     // The speed flips at either side; the position is not clamped back inside.
@@ -277,7 +277,7 @@ namespace JalviLia
                     this._vitesseY = _vitesseY + _GRAVITE  ;
                     if (this._yBalle > _height - _TAILLE_BALLE && this._vitesseY > 0)
                     {
-                        this._vitesseY = (float)(-this._vitesseY * _AMORTISSEMENT);
+                        this._vitesseY = -this._vitesseY * _AMORTISSEMENT;
                         this._jeu.JouerSon("Boing");
                     }
                     if (this._xBalle > _width - _TAILLE_BALLE || this._xBalle < 0)

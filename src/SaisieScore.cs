@@ -132,32 +132,32 @@ namespace JalviLia
 			// caracteres rouge
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
-				string carb = _carAutorises[i].ToString() + "_r";
-			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
+				string ressource = _carAutorises[i].ToString() + "_r";
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(ressource)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
 			    _textureCarR[i] = TextureLoader.FromStream(device, _stream, COURANT_L, COURANT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
 			// caracteres bleus
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
-				string carb = _carAutorises[i].ToString() + "_b";
-			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
+				string ressource = _carAutorises[i].ToString() + "_b";
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(ressource)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;			
 			    _textureCarB[i] = TextureLoader.FromStream(device, _stream, COURANT_L, COURANT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
 			// caracteres precedents
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
-				string carb = _carAutorises[i].ToString() + "_r";
-			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
+				string ressource = _carAutorises[i].ToString() + "_r";
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(ressource)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;
 			    _textureCarP[i] = TextureLoader.FromStream(device, _stream, PRECEDENT_L, PRECEDENT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			
 			// noms
 			for (int i = 0; i < STR_AUTORISES.Length; i++)
 			{
-				string carb = _carAutorises[i].ToString() + "_b";
-			    _stream.Position = 0; ((Bitmap)_rm.GetObject(carb)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;	
+				string ressource = _carAutorises[i].ToString() + "_b";
+			    _stream.Position = 0; ((Bitmap)_rm.GetObject(ressource)).Save(_stream,ImageFormat.Bmp); _stream.Position = 0;	
 			    _textureCarN[i] = TextureLoader.FromStream(device, _stream, PRECEDENT_L, PRECEDENT_H, 1, 0, Format.A8R8G8B8, Pool.Managed, Filter.Point, Filter.Point, Color.Black.ToArgb());
 			}
 			// The initial look matches the constructor state: all red, current index 0, next index
@@ -214,14 +214,14 @@ namespace JalviLia
 			{
 				_courant++;
 			}
-			int c, s;
+			int p, s;
 			if (_courant == 0)
 			{
-				c = _carAutorises.Length-1;
+				p = _carAutorises.Length-1;
 			}
 			else
 			{
-				c = _courant - 1;
+				p = _courant - 1;
 			}
 			if (_courant == _carAutorises.Length-1)
 			{
@@ -233,7 +233,7 @@ namespace JalviLia
 			}	
 			_carCourant = _carAutorises[_courant];
 			_textureCourant = _textureCarR[_courant];
-			_texturePrecedent = _textureCarP[c];
+			_texturePrecedent = _textureCarP[p];
 			_textureSuivant = _textureCarP[s];
 			_jeu.JouerSon("Pouc");
 		}
@@ -251,14 +251,14 @@ namespace JalviLia
 			{
 				_courant--;
 			}
-			int c, s;
+			int p, s;
 			if (_courant == 0)
 			{
-				c = _carAutorises.Length-1;
+				p = _carAutorises.Length-1;
 			}
 			else
 			{
-				c = _courant - 1;
+				p = _courant - 1;
 			}
 			if (_courant == _carAutorises.Length-1)
 			{
@@ -270,7 +270,7 @@ namespace JalviLia
 			}
 			_carCourant = _carAutorises[_courant];
 			_textureCourant = _textureCarR[_courant];
-			_texturePrecedent = _textureCarP[c];
+			_texturePrecedent = _textureCarP[p];
 			_textureSuivant = _textureCarP[s];
 			_jeu.JouerSon("Pouc");
 		}
@@ -361,14 +361,14 @@ namespace JalviLia
 				_courant = i;
 				// This is the same wrap-around neighbour computation as in Avancer and Reculer,
 				// and the three must stay in step.
-				int c, s;
+				int p, s;
 				if (_courant == 0)
 				{
-					c = _carAutorises.Length-1;
+					p = _carAutorises.Length-1;
 				}
 				else
 				{
-					c = _courant - 1;
+					p = _courant - 1;
 				}
 				if (_courant == _carAutorises.Length-1)
 				{
@@ -380,7 +380,7 @@ namespace JalviLia
 				}
 				_carCourant = _carAutorises[_courant];
 				_textureCourant = _textureCarR[_courant];
-				_texturePrecedent = _textureCarP[c];
+				_texturePrecedent = _textureCarP[p];
 				_textureSuivant = _textureCarP[s];
 			}
 		}

@@ -46,7 +46,7 @@ namespace JalviLia
 		{
 			// Shown in thousands and truncated by integer division: 2500 gives "2K" and 999 gives
 			// "0K".
-			_d3DFont.DrawText(s, ((int)(_score/1000)).ToString()+"K", 
+			_d3DFont.DrawText(s, (_score/1000).ToString()+"K", 
 				new Rectangle(_x, (int)_y, 80, 20),DrawTextFormat.WordBreak, Color.White);
 		}
 
